@@ -109,6 +109,9 @@ public class asliAdsController : MonoBehaviour
 		if (useFbRV) {
 			LoadFbRewardedVideo ();
 		}
+		if (useUAD) {
+			Advertisement.Initialize (uadID);
+		}
 		// Clear the waiting flag in case it was left at 1 by an earlier session.
 		PlayerPrefs.SetInt ("isWait", 0);
 
@@ -267,6 +270,9 @@ public class asliAdsController : MonoBehaviour
 	}
 
 	public void showUAD(){
+		if (Advertisement.IsReady ()) {
+			Advertisement.Show ();
+		}
 	}
 
 	public void AdmobInterstital(){

@@ -36,8 +36,9 @@ public class JobTests : IDisposable
 	public void StartUpStartsAdmobAndLoadsEveryAdThatIsOn ()
 	{
 		PlayerPrefs.SetInt ("isWait", 1);
-		Load ();
+		Load ("useUAD=true", "uadID=uad");
 		Assert.Contains ("AdMob started: admob-app (test ads)", Seen ());
+		Assert.Contains ("Unity Ads started: uad", Seen ());
 		Assert.Contains ("AdMob banner defaultBanner shown", Seen ());
 		Assert.Equal (0, PlayerPrefs.GetInt ("isWait", 1));
 		Assert.True (ads.fbInterads_script.isLoaded && ads.fbRewardedVads_script.isLoaded);
@@ -45,5 +46,13 @@ public class JobTests : IDisposable
 		Send ("ShowAdmobRwdVideo");
 		Assert.Contains ("AdMob interstitial shown by admob-interstitial", Seen ());
 		Assert.Contains ("AdMob rewarded video shown by admob-rewarded", Seen ());
+	}
+
+	[Fact]
+	public void ShowUADShowsAUnityAdOnceStarted ()
+	{
+		Load ("useUAD=true", "uadID=uad");
+		Send ("showUAD");
+		Assert.Contains ("Unity ad shown", Seen ());
 	}
 }
