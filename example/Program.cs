@@ -1,5 +1,4 @@
-// The program's start, in the engine's place: sends each line of standard input to the controller
-// ("AdsCallReceive 4", "ChangeScene 2"), plays three seconds of frames, prints the coins and isWait.
+// The program's start, in the engine's place: sends each input line to the controller as a message.
 using System;
 using AudienceNetwork;
 using UnityEngine;
@@ -16,8 +15,7 @@ for (string line; (line = Console.ReadLine ()) != null;) {
 
 public static class Scene
 {
-	// Makes the controller as the scene holds it, every network but Unity Ads on; a name=value argument
-	// sets a public field. Then Awake and Start.
+	// The scene: every network but Unity Ads on; a name=value argument sets a public field instead.
 	public static asliAdsController Load (params string[] args)
 	{
 		var game = new GameObject ("asliAdsController");

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: the members that the controller, the example and the tests use.
-// Nothing is drawn; what a player would see is written to the console.
+// Stand-in for the Unity engine. Nothing is drawn; what a player would see is written to the console.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -52,7 +51,7 @@ namespace UnityEngine
 
 		public T AddComponent<T> () where T : MonoBehaviour, new ()
 		{
-			var component = new T { gameObject = this, name = name };
+			var component = new T { gameObject = this };
 			components.Add (component);
 			return component;
 		}
@@ -72,7 +71,6 @@ namespace UnityEngine
 		{
 			Time.unscaledDeltaTime = deltaTime;
 			MonoBehaviour.now += deltaTime;
-			all.RemoveAll (g => g == null);
 			foreach (var g in all.ToArray ()) {
 				g.SendMessage ("Update");
 			}
