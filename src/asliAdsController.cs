@@ -34,7 +34,7 @@ public class asliAdsController : MonoBehaviour
 	public RewardedVideoAdScene fbRewardedVads_script;
 	public bool useFbRV;
 
-	bool AdType = false;
+	bool fbInterTurn = false;
 
 
 	private static asliAdsController instanceRef;
@@ -149,16 +149,16 @@ public class asliAdsController : MonoBehaviour
 
 
 	/// <summary>
-	/// AdType alternates networks: when true, Facebook is tried first and it is set to false;
+	/// fbInterTurn alternates networks: when true, Facebook is tried first and it is set to false;
 	/// otherwise AdMob, then Unity Ads, is tried and it is set to true.
 	/// </summary>
 	void ShowSimpleAd(){
-		if (useFbInter && fbInterads_script.isLoaded && AdType) {
-			AdType = false;
+		if (useFbInter && fbInterads_script.isLoaded && fbInterTurn) {
+			fbInterTurn = false;
 			ShowFbInterstitial ();
 		} else {
-			if (ad.isInterstitialReady () && !AdType) {
-				AdType = true;
+			if (ad.isInterstitialReady () && !fbInterTurn) {
+				fbInterTurn = true;
 				OnAdmobIntWait ();
 				if (useFbInter) {
 					LoadFbInterstitial ();
@@ -171,10 +171,10 @@ public class asliAdsController : MonoBehaviour
 					}
 					ad.loadInterstitial (interstitialId);
 					Advertisement.Show ();
-					AdType = true;
+					fbInterTurn = true;
 
 				} else {
-					AdType = true;
+					fbInterTurn = true;
 					if (useFbInter) {
 						LoadFbInterstitial ();
 					}
