@@ -26,8 +26,8 @@ public class asliAdsController : MonoBehaviour
 	public string uadID;
 
 	public GameObject popUp_;
-	private bool isFirstTimer = false;
-	private bool isSectimer = false;
+	private bool isShowTimer = false;
+	private bool isHideTimer = false;
 
 	public bool useFbInter;
 	public InterstitialAdScene fbInterads_script;
@@ -42,8 +42,8 @@ public class asliAdsController : MonoBehaviour
 
 	public GameObject nativefbAd;
 	GameObject ObjFbNative = null;
-	 float timeLeft = 1.5f;
-	 float timeLeft2 = 0.5f;
+	 float showTimeLeft = 1.5f;
+	 float hideTimeLeft = 0.5f;
 
 	void Awake()
 	{
@@ -190,19 +190,19 @@ public class asliAdsController : MonoBehaviour
 	/// </summary>
 	void Update(){
 
-		if (isFirstTimer) {
-			if (timeLeft < 0.02f) {
-				isFirstTimer = false;
+		if (isShowTimer) {
+			if (showTimeLeft < 0.02f) {
+				isShowTimer = false;
 				ShowAdmobInt ();
 			}
-			timeLeft -= Time.unscaledDeltaTime;
+			showTimeLeft -= Time.unscaledDeltaTime;
 		}
-		if (isSectimer) {
-			if (timeLeft2 < 0.02f) {
-				isSectimer = false;
+		if (isHideTimer) {
+			if (hideTimeLeft < 0.02f) {
+				isHideTimer = false;
 				OffAdmobIntWait ();
 			}
-			timeLeft2 -= Time.unscaledDeltaTime;
+			hideTimeLeft -= Time.unscaledDeltaTime;
 		}
 
 	}
@@ -214,8 +214,8 @@ public class asliAdsController : MonoBehaviour
 	void OnAdmobIntWait(){
 		PlayerPrefs.SetInt ("isWait", 1);
 		popUp_.SetActive (true);
-		timeLeft = 2.0f;
-		isFirstTimer = true;
+		showTimeLeft = 2.0f;
+		isShowTimer = true;
 	}
 
 
@@ -225,14 +225,14 @@ public class asliAdsController : MonoBehaviour
 	void ShowAdmobInt(){
 
 		ad.showInterstitial ();
-		timeLeft2 = 0.5f;
-		isSectimer = true;
+		hideTimeLeft = 0.5f;
+		isHideTimer = true;
 	}
 
 
 	void OffAdmobIntWait(){
-		isFirstTimer = false;
-		isSectimer = false;
+		isShowTimer = false;
+		isHideTimer = false;
 		Debug.Log ("adsssssssssssss...44444");
 		PlayerPrefs.SetInt ("isWait", 0);
 		popUp_.SetActive (false);
