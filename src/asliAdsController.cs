@@ -66,13 +66,13 @@ public class asliAdsController : MonoBehaviour
 	{
 
 		ad = Admob.Instance ();
-		AdProperties arg1 = new AdProperties ();
+		AdProperties properties = new AdProperties ();
 		if(testAdmob)
 		{
-			arg1.isTesting = true;
+			properties.isTesting = true;
 		}
 		else{
-			arg1.isTesting = false;
+			properties.isTesting = false;
 
 		}
 
@@ -88,7 +88,7 @@ public class asliAdsController : MonoBehaviour
 			ad.rewardedVideoEventHandler += onRewardedVideoEvent;
 		
 
-		ad.initSDK (admobAppId, arg1);
+		ad.initSDK (admobAppId, properties);
 
 
 		ad.loadInterstitial (interstitialId);
